@@ -154,7 +154,7 @@ public class flipController : MonoBehaviour
 		float abilityControl = 1.4833333f;
         if (levelManagerScript.tutorialManagerLocal == null)
         {
-		abilityControl = 1.4f + globalManager.localPlayerStats.heroSkills.flipSpeed / 12;
+		abilityControl = 1.4f + globalManager.localPlayerStats.heroSkills.flipSpeed / 12f;
         }
 		switch(numberTrick)
 		{
@@ -798,7 +798,7 @@ public class flipController : MonoBehaviour
 			{
                 if (levelManagerScript.tutorialManagerLocal == null)
                 {
-                    rigidbodyTaz.AddForce(-tazHero.up * 55 * (1 + globalManager.localPlayerStats.heroSkills.jumpPower / 15), ForceMode.Impulse);
+                    rigidbodyTaz.AddForce(-tazHero.up * 55 * (1 + globalManager.localPlayerStats.heroSkills.jumpPower / 15f), ForceMode.Impulse);
                 }
                 else
                 {
