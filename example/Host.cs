@@ -17,6 +17,7 @@ using UnityEngine.UI;
 public static class Host
 {
     static readonly Dictionary<GameObject, Vector2> dragPoints = new Dictionary<GameObject, Vector2>();
+    static readonly HashSet<GameObject> pressed = new HashSet<GameObject>();
 
     public static void Main(string[] args)
     {
@@ -134,8 +135,10 @@ public static class Host
     {
         var go = Active(path);
         var graphic = go.GetComponent<Graphic>();
-        if (graphic != null && !graphic.raycastTarget && typeof(T) != typeof(IDragHandler) && typeof(T) != typeof(IEndDragHandler) && typeof(T) != typeof(IPointerUpHandler))
-            return path + " takes no touches now\n";
+        bool starts = typeof(T) == typeof(IPointerDownHandler) || typeof(T) == typeof(IBeginDragHandler);
+        if (starts && graphic != null && !graphic.raycastTarget) return path + " takes no touches now\n";
+        if (typeof(T) == typeof(IPointerDownHandler)) pressed.Add(go);
+        if (typeof(T) == typeof(IPointerUpHandler) && !pressed.Remove(go)) return path + " was not touched\n";
         var last = typeof(T) != typeof(IBeginDragHandler) && dragPoints.TryGetValue(go, out var p) ? p : point ?? Vector2.zero;
         var position = point ?? last;
         dragPoints[go] = position;
@@ -147,7 +150,7 @@ public static class Host
     {
         var screen = new StringBuilder("scene: " + SceneManager.GetActiveScene().name + "\n");
         foreach (var go in PlayerLoop.roots.SelectMany(Tree).Where(o => o.activeInHierarchy))
-            foreach (var text in go.GetComponents<Text>().Where(t => t.enabled))
+            foreach (var text in go.GetComponents<Text>().Where(t => t.enabled && t.color.a > 0 && t.text != ""))
                 screen.Append(PathOf(go.transform) + ": " + text.text + "\n");
         var sound = AudioSource.lastPlayed;
         screen.Append("sound: " + (sound != null && sound.lastClip != null ? sound.lastClip.name + " (" + sound.name + ")" : "none") + "\n");

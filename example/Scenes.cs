@@ -128,7 +128,9 @@ public static partial class Scenes
         menu.freeModeLevelButton = UI("freeModeButton", play);
         Label("label", menu.freeModeLevelButton.transform, "Free mode");
         menu.leftSideLevelButton = UI("levelLeftButton", play);
+        Label("label", menu.leftSideLevelButton.transform, "<");
         menu.rightSideLevelButton = UI("levelRightButton", play);
+        Label("label", menu.rightSideLevelButton.transform, ">");
         Label("label", UI("tutorialButton", play).transform, "Training");
 
         // skills
@@ -203,9 +205,9 @@ public static partial class Scenes
         Label("label", UI("googlePlayButton", leaderboard).transform, "Google Play");
         var content = UI("content", menu.pivotLeaderboardPanel.transform).transform;
         menu.defaultLeaderLine = UI("leaderboardLinePanel0", content);
-        Label("rank", menu.defaultLeaderLine.transform, "1");
-        Label("name", menu.defaultLeaderLine.transform, "-");
-        Label("score", menu.defaultLeaderLine.transform, "0");
+        Label("rank", menu.defaultLeaderLine.transform);
+        Label("name", menu.defaultLeaderLine.transform);
+        Label("score", menu.defaultLeaderLine.transform);
         var own = UI("localUser", menu.pivotLeaderboardPanel.transform).transform;
         menu.localUserLedRankText = Label("rank", own, "-");
         menu.localUserLedNameText = Label("name", own, "-");

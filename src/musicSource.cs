@@ -1,5 +1,6 @@
 /*
- * The menu's music source: once slowMute is set, its volume falls each frame until it is 0.
+ * The menu's music source: once slowMute is set, its volume falls each frame until it is 0, in
+ * about the time the screen takes to fade before the level loads.
  */
 using UnityEngine;
 
@@ -15,7 +16,7 @@ public class musicSource : MonoBehaviour {
 
     void Update() {
         if (slowMute && thisAudioSource.volume > 0) {
-            thisAudioSource.volume = Mathf.Max(0, thisAudioSource.volume - Time.deltaTime);
+            thisAudioSource.volume = Mathf.Max(0, thisAudioSource.volume - 2.5f * Time.deltaTime);
         }
     }
 }

@@ -80,9 +80,10 @@ namespace UnityEngine
         public static GameObject Find(string name) =>
             PlayerLoop.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
-        /// <summary>Calls the method of that name, public or not, on each script of this object.</summary>
+        /// <summary>Calls the method of that name, public or not, on each script of this object, if it is active.</summary>
         public void SendMessage(string methodName, object value = null)
         {
+            if (!activeInHierarchy) return;
             foreach (var script in GetComponents<MonoBehaviour>())
                 PlayerLoop.Send(script, methodName, value == null ? new object[0] : new[] { value });
         }
