@@ -133,7 +133,15 @@ public static class Host
 
     static string Pointer<T>(string path, Action<T, PointerEventData> send, Vector2? point)
     {
-        var go = Active(path);
+        var go = Find(path);
+        bool ends = typeof(T) == typeof(IPointerUpHandler) || typeof(T) == typeof(IEndDragHandler);
+        if (!go.activeInHierarchy)
+        {
+            // a touch that ends on a hidden object reaches no handler
+            if (!ends) throw new ArgumentException(path + " is not active");
+            pressed.Remove(go);
+            return "";
+        }
         var graphic = go.GetComponent<Graphic>();
         bool starts = typeof(T) == typeof(IPointerDownHandler) || typeof(T) == typeof(IBeginDragHandler);
         if (starts && graphic != null && !graphic.raycastTarget) return path + " takes no touches now\n";

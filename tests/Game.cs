@@ -43,3 +43,43 @@ public abstract class Game : IDisposable
         Assert.Empty(errors);
     }
 }
+
+/// <summary>The player's moves in a level, as the host's commands make them.</summary>
+public abstract class Level : Game
+{
+    protected static void Play(string mode = "normal") => Run("call menuCanvas loadGameLevel " + mode, "frames 40");
+
+    protected static void Touch(string button) => Run("down " + button, "up " + button);
+
+    protected static Transform Hero => Host.Find("currentMoveHero").transform;
+
+    protected static flipController Flipper => Script<flipController>("flipHero(Clone)");
+
+    /// <summary>Stands the hero at the far edge of the raised block, facing the drop, and sets up a flip.</summary>
+    protected static void SetFlip()
+    {
+        Run("pose currentMoveHero -19.7 5.87 0 0 0 0", "frames 2");
+        Touch("setFlipButton");
+        Run("frames 1");
+    }
+
+    /// <summary>Crouch, jump, first trick, open out, with the time the hero takes between them.</summary>
+    protected static void TouchThrough()
+    {
+        Touch("bigButton");
+        Run("frames 50");
+        Touch("bigButton");
+        Run("frames 20");
+        Touch("bigButton");
+        Run("frames 5");
+        Touch("bigButton");
+        Run("frames 5");
+    }
+
+    /// <summary>The physics of the flight: the pelvis turns head down and up again once a flip, high up, then the right foot meets the ground below the edge.</summary>
+    protected static void Land(int flips, float zAngle = 180)
+    {
+        for (int i = 0; i < flips; i++) Run("pose pelvis -22 7.2 0 0 180 10", "frames 1", "pose pelvis -22 7.2 0 0 180 180", "frames 1");
+        Run($"pose pelvis -22 1.2 0 0 180 {zAngle}", "collide footR ground -22 0 0", "frames 1");
+    }
+}

@@ -327,10 +327,20 @@ public class MenuTests : Game
         Assert.Equal((1, "off", 0), (PlayerPrefs.GetInt("isAudioMusicMute"), PlayerPrefs.GetString("renderFog"), PlayerPrefs.GetInt("cameraInverted")));
         Run("call menuCanvas muteAudioEffects");
         Assert.True(Script<AudioSource>("menuAudioEffects").mute);
+
         Script<Slider>("cameraSpeedSlider").value = 1.54f;
         Run("call menuCanvas changeCameraSpeed");
         Assert.Contains("cameraSpeedSlider/value: 1.5", Show());
         Assert.Equal((1.5f, 0.275f * 1.5f), (PlayerPrefs.GetFloat("cameraRotationSpeedFactor"), globalManager.cameraRotateSpeed));
+    }
+
+    [Fact]
+    public void MutedEffectsPlayNothing()
+    {
+        PlayerPrefs.SetInt("isAudioEffectsMute", 1);
+        Start();
+        Run("call menuCanvas changePanel 1", "call menuCanvas unlockTrick 1");
+        Assert.Contains("sound: none", Show());
     }
 
     [Fact]
@@ -354,6 +364,8 @@ public class MenuTests : Game
         Assert.Equal(new Vector3(-864.12f, -36.4f, 9.74f), Host.Find("heroShop").transform.position);
         Assert.Equal(new Vector2(36.39673f, -504.1f), Script<RectTransform>("skillsButton").anchoredPosition);
         Assert.Equal(new Vector2(1544.2f, 1168.1f), Script<RectTransform>("pivot").sizeDelta);
+        Run("call menuCanvas loadGameLevel free", "frames 40");
+        Assert.Equal(new Vector2(2200, 1080), Script<UnityEngine.UI.CanvasScaler>("canvas").referenceResolution);
     }
 
     [Fact]
