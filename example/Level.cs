@@ -3,7 +3,8 @@
  * the two hero prefabs it instantiates (inactive), and the geometry the hero's raycasts find. The
  * hero runs along -x from the start point (the camera looks that way): a low block, then the long
  * raised block ("highBlock") to climb and jump or flip from its far edge at x = -20; the very high
- * block and the horizontal bar stand in lanes beside them (z = 10 and z = 20).
+ * block and the horizontal bar stand in lanes beside them (z = 10 and z = 20). The tutorial turns
+ * its camera to a yaw of 90, so its level is turned the same way: there the hero runs along +z.
  */
 using System;
 using System.Linq;
@@ -62,6 +63,7 @@ public static partial class Scenes
         var manager = Go("levelManager", null, typeof(levelManager)).GetComponent<levelManager>();
         var world = Go("level", null).transform;
         world.position = origin;
+        world.localEulerAngles = new Vector3(0, tutorial ? 90 : 0, 0);
         Box("ground", world, new Vector3(0, -0.5f, 0), new Vector3(300, 1, 300)).layer = 10;
         Box("lowBlock", world, new Vector3(-7, 0.75f, 0), new Vector3(2, 1.5f, 6));
         Box("highBlock", world, new Vector3(-16, 1.75f, 0), new Vector3(8, 3.5f, 6));
@@ -78,7 +80,7 @@ public static partial class Scenes
 
         var camera = Go("MainCamera", null, typeof(Camera), typeof(cameraController), typeof(Blur), typeof(ColorCorrectionCurves), typeof(Twirl), typeof(Vortex));
         camera.tag = "MainCamera";
-        camera.transform.localEulerAngles = new Vector3(20, 0, 0);
+        camera.transform.localEulerAngles = new Vector3(20, tutorial ? 90 : 0, 0);
         camera.GetComponent<cameraController>().maxOffset = 5;
         camera.GetComponent<cameraController>().swapTargetSpeed = 30;
         camera.GetComponent<Twirl>().shader = Shader.Find("Hidden/Twirl Effect Shader");
@@ -245,19 +247,19 @@ public static partial class Scenes
         lessons.gamebuttonObjects[0] = manager.levelJoustick.GetComponent<Image>();
         lessons.gamebuttonObjects[1] = manager.levelJoustickMove.GetComponent<Image>();
         lessons.gamebuttonObjects[2] = manager.textScore.transform.parent.GetComponent<Image>();
-        lessons.slowTransitionImage = manager.slowTransitionImage;
         var pages = UI("tutorialPages", canvas).transform;
-        string[] texts = { "Welcome to the training", "Swipe the right side to look around", "Good! Now watch the hero", "Walk to the block",
-            "Tap to climb", "Walk to the edge", "Tap to get ready for a flip", "Touch the big button to crouch", "Touch to jump",
-            "Touch for the trick", "Train again?" };
+        string[] texts = { "Welcome to the training", "Swipe the right side to look around", "Good! Now watch the hero", "Walk to the block or the edge",
+            "Tap to jump", "Tap to get ready for a flip", "Touch the big button to crouch", "Touch to jump", "Touch for the trick",
+            "Touch to open out", "Train again?" };
         lessons.tutorialPages = texts.Select((text, i) =>
         {
             var page = UI("page" + i, pages);
             Label("text", page.transform, text);
             return i == 0 ? page : Off(page);
         }).ToArray();
-        lessons.tutorialDesc = Label("description", lessons.tutorialPages[9].transform, "Touch to open out and land on your feet").transform;
+        lessons.tutorialDesc = Label("description", lessons.tutorialPages[9].transform, "Land on your feet").transform;
         Label("yes", lessons.tutorialPages[10].transform, "Yes");
         Label("no", lessons.tutorialPages[10].transform, "No");
+        lessons.slowTransitionImage = Off(Picture("tutorialTransition", canvas));
     }
 }

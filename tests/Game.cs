@@ -76,10 +76,11 @@ public abstract class Level : Game
         Run("frames 5");
     }
 
-    /// <summary>The physics of the flight: the pelvis turns head down and up again once a flip, high up, then the right foot meets the ground below the edge.</summary>
-    protected static void Land(int flips, float zAngle = 180)
+    /// <summary>The physics of the flight: the pelvis turns head down and up again once a flip, 7.2 over the
+    /// ground, then the right foot meets the ground at (x, ground, z) below the edge.</summary>
+    protected static void Land(int flips, float zAngle = 180, float x = -22, float ground = 0, float z = 0, float yaw = 180)
     {
-        for (int i = 0; i < flips; i++) Run("pose pelvis -22 7.2 0 0 180 10", "frames 1", "pose pelvis -22 7.2 0 0 180 180", "frames 1");
-        Run($"pose pelvis -22 1.2 0 0 180 {zAngle}", "collide footR ground -22 0 0", "frames 1");
+        for (int i = 0; i < flips; i++) Run($"pose pelvis {x} {ground + 7.2f} {z} 0 {yaw} 10", "frames 1", $"pose pelvis {x} {ground + 7.2f} {z} 0 {yaw} 180", "frames 1");
+        Run($"pose pelvis {x} {ground + 1.2f} {z} 0 {yaw} {zAngle}", $"collide footR ground {x} {ground} {z}", "frames 1");
     }
 }

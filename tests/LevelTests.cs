@@ -367,4 +367,51 @@ public class LevelTests : Level
         Assert.Contains("flipNotice/pointsGroup/points: - 0:15", Show());
         Assert.DoesNotContain("heightGroup", Show());
     }
+
+    [Fact]
+    public void TheTutorialAdvancesStepByStepAndAsksAgain()
+    {
+        Start();
+        Run("call menuCanvas trainingLevelLoad", "frames 40", "frames 185", "dragbegin cameraJoystick 0 0");
+        var lessons = Script<tutorialManager>("tutorialManager");
+        for (int i = 1; i <= 4; i++) Run($"drag cameraJoystick {400 * i} {400 * i}", "frames 1");
+        Run("dragend cameraJoystick", "frames 150");
+        Assert.Contains("page3/text: Walk to the block or the edge", Show());
+        Run("dragbegin moveJoystick 500 300", "drag moveJoystick 500 400", "frames 60", "dragend moveJoystick", "frames 20");
+        Assert.Contains("page4/text: Tap to jump", Show());
+        // each climb ends, as its clip would leave the hero, on the block
+        foreach (var (before, onTop) in new[] { ("", "-236 -37.73 -3.3"), ("-226 -39.23 -4.8", "-226 -34.43 -3.3"), ("-236 -39.23 1.2", "-236 -35.73 5") })
+        {
+            if (before != "") Run($"pose currentMoveHero {before} 0 90 0", "frames 20");
+            Touch("smallJumpButton");
+            while (Hero.GetComponent<Rigidbody>().isKinematic) Run("frames 1");
+            Run($"pose currentMoveHero {onTop} 0 90 0", "frames 5");
+        }
+        Assert.Equal(15, lessons.tutorialProgress);
+        Run("pose currentMoveHero -236 -35.73 9.5 0 90 0", "frames 3");
+        Assert.Contains("page5/text: Tap to get ready for a flip", Show());
+        Touch("setFlipButton");
+        Run("frames 80");
+        Assert.Equal(20, lessons.tutorialProgress);
+
+        Touch("bigButton");
+        Run("frames 130");
+        Assert.Equal((23, false), (lessons.tutorialProgress, Flipper.enabled));
+        Touch("bigButton");
+        Run("frames 45");
+        Assert.Equal(26, lessons.tutorialProgress);
+        Touch("bigButton");
+        Run("frames 40");
+        Assert.Equal(29, lessons.tutorialProgress);
+        Touch("bigButton");
+        Land(1, x: -236, ground: -41.6f, z: 11, yaw: 90);
+        Run("frames 190");
+
+        Assert.Contains("page10/text: Train again?", Show());
+        Assert.True(Script<Blur>("MainCamera").enabled);
+        Run("call tutorialManager againTrainingYes", "frames 30");
+        Assert.Equal((0, "tutorialLevel"), (Script<tutorialManager>("tutorialManager").tutorialProgress, SceneManager.GetActiveScene().name));
+        Run("call tutorialManager againTrainingNo", "frames 120");
+        Assert.Equal("menu", SceneManager.GetActiveScene().name);
+    }
 }
