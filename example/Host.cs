@@ -46,7 +46,7 @@ public static class Host
     public static string Execute(string line)
     {
         var words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0) return "";
+        if (words.Length == 0 || words[0].StartsWith("#")) return "";
         try
         {
             switch (words[0])

@@ -105,7 +105,7 @@ namespace UnityEngine
             PlayerLoop.objects.Where(o => o.tag == "MainCamera" && o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
     }
 
-    public enum HideFlags { None = 0, DontSave = 52 }
+    public enum HideFlags { DontSave = 52 }
 
     public enum TextAnchor { MiddleLeft = 3, MiddleCenter = 4 }
 

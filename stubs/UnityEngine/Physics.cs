@@ -38,7 +38,7 @@ namespace UnityEngine
                 if (near <= far && near < nearest)
                 {
                     nearest = near;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = collider };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, collider = collider };
                 }
             }
             return hitInfo.collider != null;
@@ -102,7 +102,7 @@ namespace UnityEngine
     public enum ForceMode { Impulse = 1 }
 
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionZ = 8, FreezeRotationY = 32 }
+    public enum RigidbodyConstraints { FreezePositionX = 2, FreezePositionZ = 8, FreezeRotationY = 32 }
 
     public class Rigidbody : Component
     {
@@ -112,10 +112,9 @@ namespace UnityEngine
         public RigidbodyConstraints constraints { get; set; }
         public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
-        public float mass { get; set; } = 1;
 
-        public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass;
-        public void AddTorque(Vector3 torque, ForceMode mode) => angularVelocity += torque / mass;
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
+        public void AddTorque(Vector3 torque, ForceMode mode) => angularVelocity += torque;
 
         public void Sleep()
         {
@@ -128,7 +127,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; set; }
         public Collider thisCollider { get; set; }
-        public Collider otherCollider { get; set; }
     }
 
     /// <summary>What the host's physics hands to OnCollisionEnter: the other collider and the contacts.</summary>
@@ -137,7 +135,7 @@ namespace UnityEngine
         public Collision(Collider thisCollider, Collider other, Vector3 point)
         {
             collider = other;
-            contacts = new[] { new ContactPoint { point = point, thisCollider = thisCollider, otherCollider = other } };
+            contacts = new[] { new ContactPoint { point = point, thisCollider = thisCollider } };
         }
 
         public Collider collider { get; }
