@@ -195,9 +195,13 @@ public class MenuTests : Game
         Assert.Equal((120, 6), (globalManager.localPlayerStats.coinCount, globalManager.localPlayerStats.heroSkills.flipSpeed));
 
         PlayerPrefs.SetInt("coinCount", 700);
+        PlayerPrefs.SetInt("jumpPower", 7);
         Start();
+        Assert.False(Host.Find("badge").activeSelf);
         Run("call menuCanvas changePanel 1", "frames 30", "call menuCanvas upgradeFlipSpeed");
         Assert.False(Host.Find("flipSpeedButton").activeSelf);
+        Assert.False(Host.Find("jumpPowerButton").activeSelf);
+        Assert.Contains("badge/count: 1", Show());
         Assert.Equal(Script<Image>("flipSpeedCell0").color, Script<Image>("flipSpeedCell6").color);
     }
 
@@ -283,8 +287,13 @@ public class MenuTests : Game
         Start();
         Run("call menuCanvas changePanel 4", "frames 30");
         Assert.Contains("authFailed/label", Show());
+        var googlePlay = new System.IO.StringWriter();
+        System.Console.SetOut(googlePlay);
 
         Run("call menuCanvas showLeaderboard");
+        System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+
+        Assert.Contains("[Google Play] leaderboard", googlePlay.ToString());
         SceneManager.LoadScene("menu");
         Run("frames 1", "call menuCanvas changePanel 4", "frames 30");
 
