@@ -64,8 +64,8 @@ public static class Host
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
                     return "";
                 case "collide":
-                    var self = Find(words[1]).GetComponent<Collider>() ?? throw new ArgumentException(words[1] + " has no collider");
-                    var other = Find(words[2]).GetComponent<Collider>() ?? throw new ArgumentException(words[2] + " has no collider");
+                    var self = Active(words[1]).GetComponent<Collider>() ?? throw new ArgumentException(words[1] + " has no collider");
+                    var other = Active(words[2]).GetComponent<Collider>() ?? throw new ArgumentException(words[2] + " has no collider");
                     var body = self.attachedRigidbody ? self.attachedRigidbody.gameObject : self.gameObject;
                     body.SendMessage("OnCollisionEnter", new Collision(self, other, new Vector3(F(words[3]), F(words[4]), F(words[5]))));
                     return "";
@@ -75,14 +75,14 @@ public static class Host
                     t.eulerAngles = new Vector3(F(words[5]), F(words[6]), F(words[7]));
                     return "";
                 case "anim":
-                    Find(words[1]).SendMessage(words[2], words.Length > 3 ? Arg(words[3], typeof(int)) : null);
+                    Active(words[1]).SendMessage(words[2], words.Length > 3 ? Arg(words[3], typeof(int)) : null);
                     return "";
                 case "show": return Show();
                 case "inspect": return Inspect(Find(words[1]));
                 default: return "unknown command: " + words[0] + "\n";
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
+        catch (Exception e)
         {
             return "error: " + (e is IndexOutOfRangeException ? "missing arguments for " + words[0] : e.Message) + "\n";
         }
