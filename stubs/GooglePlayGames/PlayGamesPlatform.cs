@@ -73,11 +73,7 @@ namespace GooglePlayGames
         public static PlayGamesPlatform Instance { get; private set; }
         public static void InitializeInstance(PlayGamesClientConfiguration configuration) => Instance = new PlayGamesPlatform();
 
-        public static PlayGamesPlatform Activate()
-        {
-            Social.Active = Instance;
-            return Instance;
-        }
+        public static void Activate() => Social.Active = Instance;
 
         public ILocalUser localUser => player;
 
@@ -104,7 +100,7 @@ namespace GooglePlayGames
         public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback) =>
             callback(userIDs.Where(id => id == player.id).Select(id => (IUserProfile)player).ToArray());
 
-        public ILeaderboard CreateLeaderboard() => new Leaderboard { platform = this, range = new UnityEngine.SocialPlatforms.Range(1, 10) };
+        public ILeaderboard CreateLeaderboard() => new Leaderboard { platform = this };
 
         public void ShowLeaderboardUI(string leaderboardId)
         {
