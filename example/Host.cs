@@ -1,7 +1,8 @@
 /*
  * The start: a headless host for the game's scripts. It registers the scene builders, loads "menu"
  * and turns the commands of standard input (one a line) into the engine's part: frames, button
- * clicks, pointer and drag events, key presses, collisions, poses, animation events, and the screen.
+ * clicks, pointer and drag events, slider moves, key presses, collisions, poses, animation events,
+ * and the screen.
  */
 using System;
 using System.Collections.Generic;
@@ -28,7 +29,7 @@ public static class Host
             Screen.SetResolution(int.Parse(size[0]), int.Parse(size[1]), true);
         }
         Start();
-        Console.WriteLine("Started in \"" + SceneManager.GetActiveScene().name + "\". Commands: frames N, call, down, up, dragbegin, drag, dragend, key, collide, pose, anim, show, inspect, quit.");
+        Console.WriteLine("Started in \"" + SceneManager.GetActiveScene().name + "\". Commands: frames N, call, down, up, dragbegin, drag, dragend, slide, key, collide, pose, anim, show, inspect, quit.");
         for (var line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())
             Console.Write(Execute(line));
     }
@@ -60,6 +61,11 @@ public static class Host
                 case "dragbegin": return Pointer<IBeginDragHandler>(words[1], (h, e) => h.OnBeginDrag(e), Point(words, 2));
                 case "drag": return Pointer<IDragHandler>(words[1], (h, e) => h.OnDrag(e), Point(words, 2));
                 case "dragend": return Pointer<IEndDragHandler>(words[1], (h, e) => h.OnEndDrag(e), null);
+                case "slide":
+                    var slider = Active(words[1]).GetComponent<Slider>() ?? throw new ArgumentException(words[1] + " has no slider");
+                    slider.value = F(words[2]);
+                    slider.onValueChanged.Invoke();
+                    return "";
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
                     return "";
@@ -186,7 +192,7 @@ public static class Host
         value == null || value is UnityEngine.Object o && !o ? "null"
         : value is Array array ? "[" + string.Join(", ", array.Cast<object>().Select(Format)) + "]"
         : value is float f ? f.ToString("0.###", CultureInfo.InvariantCulture)
-        : value.GetType().IsValueType && value.GetType().Assembly == typeof(globalManager).Assembly
+        : value.GetType().IsValueType && !value.GetType().IsEnum && value.GetType().Assembly == typeof(globalManager).Assembly
             ? "{" + string.Join(", ", value.GetType().GetFields().Select(f => f.Name + " = " + Format(f.GetValue(value)))) + "}"
         : value.ToString();
 }

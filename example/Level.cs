@@ -61,6 +61,7 @@ public static partial class Scenes
     {
         // the manager first: its Start places the hero that the camera's Start looks at
         var manager = Go("levelManager", null, typeof(levelManager)).GetComponent<levelManager>();
+        RenderSettings.fog = true; // as the scene's lighting settings bring it
         var world = Go("level", null).transform;
         world.position = origin;
         world.localEulerAngles = new Vector3(0, tutorial ? 90 : 0, 0);
@@ -183,7 +184,7 @@ public static partial class Scenes
         manager.gameButtonSmallJump = GameButton("smallJumpButton", manager.letJumpPanel.transform, false, manager.jumpOnCollider);
         manager.gamebuttonObjects[0] = Picture("icon", manager.gameButtonSmallJump.transform);
         Label("label", manager.gameButtonSmallJump.transform, "Jump");
-        manager.letFlipPanel = Off(UI("letFlipPanel", game));
+        manager.letFlipPanel = UI("letFlipPanel", game);
         manager.gameButtonSetFlip = GameButton("setFlipButton", manager.letFlipPanel.transform, false, manager.setFlipButton);
         manager.gamebuttonObjects[1] = Picture("icon", manager.gameButtonSetFlip.transform);
         Label("label", manager.gameButtonSetFlip.transform, "Flip");

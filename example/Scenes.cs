@@ -234,6 +234,8 @@ public static partial class Scenes
         menu.controlCameraRotateBut = Label("label", menu.controlCameraRotateButImg.transform);
         menu.cameraSpeedSliderValue = UI("cameraSpeedSlider", settings, typeof(Slider)).GetComponent<Slider>();
         menu.cameraSpeedValueText = Label("value", menu.cameraSpeedSliderValue.transform);
+        menu.cameraSpeedSliderValue.value = 1;
+        menu.cameraSpeedSliderValue.onValueChanged.AddListener(menu.changeCameraSpeed);
 
         menu.gameLogo = Label("gameLogo", canvas, "LOGO");
         menu.logoTimerMax = 1.5f;

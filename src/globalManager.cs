@@ -312,7 +312,6 @@ public class globalManager : MonoBehaviour {
                     (int)settings.screenResolutionSizeDefault.height,
                     true);
 
-                cameraRotateSpeed = settings.defaultCameraSpeed;
                 break;
             case "low":
 

@@ -46,6 +46,7 @@ public class EverywhereTests : Level
         Play();
         Assert.False(Host.Find("effectsMusic").activeSelf);
         Assert.True(Script<AudioSource>("effectsMusic").mute);
+        Assert.Contains("sound: none", Show());
     }
 
     [Fact]

@@ -30,6 +30,11 @@ public class LevelTests : Level
         Run("frames 62");
         Assert.False(Host.Find("transition").activeSelf);
         Assert.Contains("timer: 0:59", Show());
+        // fog turned back on comes back with the next level
+        SceneManager.LoadScene("menu");
+        Run("call menuCanvas changeFogRender");
+        Play();
+        Assert.True(RenderSettings.fog);
     }
 
     [Fact]
@@ -388,8 +393,10 @@ public class LevelTests : Level
             Run($"pose currentMoveHero {onTop} 0 90 0", "frames 5");
         }
         Assert.Equal(15, lessons.tutorialProgress);
-        Run("pose currentMoveHero -236 -35.73 9.5 0 90 0", "frames 3");
+        // a jump offered at the foot of a block unlocks the flip button before any edge offers a flip
+        Run("pose currentMoveHero -226 -39.23 -4.8 0 90 0", "frames 3");
         Assert.Contains("page5/text: Tap to get ready for a flip", Show());
+        Run("pose currentMoveHero -236 -35.73 9.5 0 90 0", "frames 3");
         Touch("setFlipButton");
         Run("frames 80");
         Assert.Equal(20, lessons.tutorialProgress);

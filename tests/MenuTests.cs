@@ -337,10 +337,14 @@ public class MenuTests : Game
         Run("call menuCanvas muteAudioEffects");
         Assert.True(Script<AudioSource>("menuAudioEffects").mute);
 
-        Script<Slider>("cameraSpeedSlider").value = 1.54f;
-        Run("call menuCanvas changeCameraSpeed");
+        Run("slide cameraSpeedSlider 1.54");
         Assert.Contains("cameraSpeedSlider/value: 1.5", Show());
         Assert.Equal((1.5f, 0.275f * 1.5f), (PlayerPrefs.GetFloat("cameraRotationSpeedFactor"), globalManager.cameraRotateSpeed));
+        // back at "normal" resolution, and at the next start there, the camera keeps the factor
+        Run("call menuCanvas changeScreenResolution", "call menuCanvas changeScreenResolution");
+        Assert.Equal(0.275f * 1.5f, globalManager.cameraRotateSpeed);
+        Start();
+        Assert.Equal(0.275f * 1.5f, globalManager.cameraRotateSpeed);
     }
 
     [Fact]

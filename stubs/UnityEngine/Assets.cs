@@ -43,6 +43,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
+            if (!enabled || !gameObject.activeInHierarchy) return;
             lastClip = clip;
             lastPlayed = this;
         }

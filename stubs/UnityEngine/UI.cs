@@ -34,6 +34,7 @@ namespace UnityEngine.UI
     public class Slider : Behaviour
     {
         public float value;
+        public Events.UnityEvent onValueChanged = new Events.UnityEvent();
     }
 
     public class CanvasScaler : Behaviour
