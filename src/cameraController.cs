@@ -43,7 +43,10 @@ public class cameraController : MonoBehaviour {
         targetDot = new GameObject();
         targetDot.name = "cameraTargetDot";
 
-        lookAtTarget();
+        if (targetObject != null)
+        {
+            lookAtTarget();
+        }
 
 	}
 

@@ -747,7 +747,6 @@ public class heroMoveController : MonoBehaviour
 	{
 		if (stats.letJump)
 		{
-			setLetJump(false);
 			if (!waitForStayEnded)
 			{
 				if (state != "stay") setState("stay");

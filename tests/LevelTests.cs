@@ -106,7 +106,8 @@ public class LevelTests : Level
     {
         Start();
         Play();
-        Run("dragbegin moveJoystick 500 300", "drag moveJoystick 500 400", "frames 60", "dragend moveJoystick", "frames 20");
+        // the jump is asked for right after stopping, before the stay has set in: it waits for it
+        Run("dragbegin moveJoystick 500 300", "drag moveJoystick 500 400", "frames 60", "dragend moveJoystick", "frames 2");
         Assert.Contains("smallJumpButton/label: Jump", Show());
 
         Touch("smallJumpButton");

@@ -1,9 +1,9 @@
 /*
  * Builds and caches meshes in which each triangle collapses to one point on a
  * totalWidth-by-totalHeight grid spread over clip space from -1 to 1. GetMeshes is the entry
- * point. It reuses the shared cache while every mesh still exists and the cell count is unchanged.
- * Otherwise it splits the cells into chunks and has GetMesh build one mesh per chunk. Cleanup
- * destroys the cached meshes and clears the cache.
+ * point. It reuses the shared cache while every mesh still exists and the grid is unchanged.
+ * Otherwise it destroys the cached meshes, splits the cells into chunks and has GetMesh build one
+ * mesh per chunk. Cleanup destroys the cached meshes and clears the cache.
  */
 using UnityEngine;
 
@@ -12,6 +12,7 @@ namespace UnityStandardAssets.ImageEffects
     internal class Triangles {
         private static Mesh[] meshes = null;
         private static int currentTris = 0;
+        private static int currentWidth = 0;
 
         private static bool HasMeshes() {
             if (meshes==null)
@@ -39,10 +40,10 @@ namespace UnityStandardAssets.ImageEffects
         }
 
         private static Mesh[] GetMeshes(int totalWidth, int totalHeight) {
-            // Only the product of width and height is compared, so a 200x50 request after a
-            // 100x100 one reuses the same meshes.
-            if (HasMeshes() && currentTris==(totalWidth*totalHeight))
+            if (HasMeshes() && currentTris==(totalWidth*totalHeight) && currentWidth==totalWidth)
                 return meshes;
+
+            Cleanup();
 
             // 21666 triangles with three unshared vertices each give 64998 vertices, below the
             // 65535 a 16-bit index buffer can address.
@@ -50,6 +51,7 @@ namespace UnityStandardAssets.ImageEffects
             int totalTris = totalWidth*totalHeight;
 
             currentTris = totalTris;
+            currentWidth = totalWidth;
 
             // For example, 200x150 gives 30000 cells, which makes two meshes of 21666 and 8334
             // triangles.
