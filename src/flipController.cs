@@ -20,8 +20,8 @@ public class flipController : MonoBehaviour
     public float targetOnGandY;
 	private float speedRotate = 1.1f;
 	private float speedRotateBar = 3.9f;
-	private Vector3 rpevRightStopaVec;
-    private Vector3 rpevRightFingerVec;
+	private Vector3 prevRightStopaVec;
+    private Vector3 prevRightFingerVec;
     public Transform rightFingerTransform;
 	/////
 	private bool jumpPos;
@@ -115,7 +115,7 @@ public class flipController : MonoBehaviour
 			rigidbodyTaz.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationY;
 			xzDir = false;
 		}
-		rpevRightStopaVec = rightStopaHero.position;
+		prevRightStopaVec = rightStopaHero.position;
 		startHeightPosition = tazHero.position.y;
 	
 	}
@@ -304,7 +304,7 @@ public class flipController : MonoBehaviour
         hairMeshRenderer.enabled = true;
     }
 
-    void setSidwondAnim()
+    void setSiddownAnim()
     {
         siddownAnim = false;
     }
@@ -329,27 +329,27 @@ public class flipController : MonoBehaviour
                     if (!currentFlipOptions.isHandStay)
                     {
                         tazHero.position = new Vector3(tazHero.position.x,tazHero.position.y -
-                            (rightStopaHero.position.y - rpevRightStopaVec.y),
-                            tazHero.position.z - (rightStopaHero.position.z - rpevRightStopaVec.z));
+                            (rightStopaHero.position.y - prevRightStopaVec.y),
+                            tazHero.position.z - (rightStopaHero.position.z - prevRightStopaVec.z));
                     }
                     else
                     {
                         tazHero.position = new Vector3(tazHero.position.x, tazHero.position.y -
-                                    (rightFingerTransform.position.y - rpevRightFingerVec.y),
-                                    tazHero.position.z - (rightFingerTransform.position.z - rpevRightFingerVec.z));
+                                    (rightFingerTransform.position.y - prevRightFingerVec.y),
+                                    tazHero.position.z - (rightFingerTransform.position.z - prevRightFingerVec.z));
                     }
                 }
                 else
                 {
                     if (!currentFlipOptions.isHandStay)
                     {
-                        tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - rpevRightStopaVec.x), tazHero.position.y +
-                            (rpevRightStopaVec.y - rightStopaHero.position.y), tazHero.position.z);
+                        tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - prevRightStopaVec.x), tazHero.position.y +
+                            (prevRightStopaVec.y - rightStopaHero.position.y), tazHero.position.z);
                     }
                     else
                     {
-                        tazHero.position = new Vector3(tazHero.position.x - (rightFingerTransform.position.x - rpevRightFingerVec.x), tazHero.position.y -
-                                    (rightFingerTransform.position.y - rpevRightFingerVec.y),
+                        tazHero.position = new Vector3(tazHero.position.x - (rightFingerTransform.position.x - prevRightFingerVec.x), tazHero.position.y -
+                                    (rightFingerTransform.position.y - prevRightFingerVec.y),
                                     tazHero.position.z);
                     }
                 }
@@ -372,28 +372,28 @@ public class flipController : MonoBehaviour
 				if (!currentFlipOptions.isHandStay)
 				{
 				tazHero.position = new Vector3(tazHero.position.x,tazHero.position.y +
-				                               (rpevRightStopaVec.y - rightStopaHero.position.y),
-				                               tazHero.position.z - (rightStopaHero.position.z - rpevRightStopaVec.z));
+				                               (prevRightStopaVec.y - rightStopaHero.position.y),
+				                               tazHero.position.z - (rightStopaHero.position.z - prevRightStopaVec.z));
 				}
 				else
 				{
 				                           
                     tazHero.position = new Vector3(tazHero.position.x, tazHero.position.y -
-                                    (rightFingerTransform.position.y - rpevRightFingerVec.y),
-                                    tazHero.position.z - (rightFingerTransform.position.z - rpevRightFingerVec.z));
+                                    (rightFingerTransform.position.y - prevRightFingerVec.y),
+                                    tazHero.position.z - (rightFingerTransform.position.z - prevRightFingerVec.z));
 				}
 			}
 			else
 			{
                 if (!currentFlipOptions.isHandStay)
                 {
-                    tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - rpevRightStopaVec.x), tazHero.position.y +
-                        (rpevRightStopaVec.y - rightStopaHero.position.y), tazHero.position.z);
+                    tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - prevRightStopaVec.x), tazHero.position.y +
+                        (prevRightStopaVec.y - rightStopaHero.position.y), tazHero.position.z);
                 }
                 else
                 {
-                    tazHero.position = new Vector3(tazHero.position.x - (rightFingerTransform.position.x - rpevRightFingerVec.x), tazHero.position.y -
-                                    (rightFingerTransform.position.y - rpevRightFingerVec.y),
+                    tazHero.position = new Vector3(tazHero.position.x - (rightFingerTransform.position.x - prevRightFingerVec.x), tazHero.position.y -
+                                    (rightFingerTransform.position.y - prevRightFingerVec.y),
                                     tazHero.position.z);
                 }
 			}
@@ -410,13 +410,13 @@ public class flipController : MonoBehaviour
                 tazHero.rotation = Quaternion.Lerp(tazHero.rotation, basicQuartion, 3 * Time.deltaTime);
                 if (!xzDir)
                 {
-                    tazHero.position = new Vector3(tazHero.position.x, tazHero.position.y - (rightStopaHero.position.y - rpevRightStopaVec.y),
-                    tazHero.position.z - (rightStopaHero.position.z - rpevRightStopaVec.z));
+                    tazHero.position = new Vector3(tazHero.position.x, tazHero.position.y - (rightStopaHero.position.y - prevRightStopaVec.y),
+                    tazHero.position.z - (rightStopaHero.position.z - prevRightStopaVec.z));
                 }
                 else
                 {
-                    tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - rpevRightStopaVec.x), tazHero.position.y -
-                                   (rightStopaHero.position.y - rpevRightStopaVec.y), tazHero.position.z);
+                    tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - prevRightStopaVec.x), tazHero.position.y -
+                                   (rightStopaHero.position.y - prevRightStopaVec.y), tazHero.position.z);
                 }
             }
             else
@@ -666,8 +666,8 @@ public class flipController : MonoBehaviour
 					heroAnimator.SetBool("prepareJumpWithHands", true);
 				}
                 siddownAnim = true;
-                Invoke("setSidwondAnim", 0.65f);
-				rpevRightFingerVec = rightFingerTransform.position;
+                Invoke("setSiddownAnim", 0.65f);
+				prevRightFingerVec = rightFingerTransform.position;
 				jumpPos = true;
 			}
 
@@ -839,7 +839,7 @@ public class flipController : MonoBehaviour
 						rigidbodyTaz.angularDrag = Mathf.Infinity;
 						rigidbodyTaz.isKinematic = true;
 						heroAnimator.SetBool("onHand", true);
-                        rpevRightStopaVec = new Vector3(rightStopaHero.position.x, targetOnGandY + 0.07f, rightStopaHero.position.z);
+                        prevRightStopaVec = new Vector3(rightStopaHero.position.x, targetOnGandY + 0.07f, rightStopaHero.position.z);
                         onFinal = true;
                         float fallDown = float.Parse(((Mathf.Abs(startHeightPosition - rightStopaHero.position.y))/2).ToString("0.0"));
                         levelManagerScript.notificFlipInfo(angleFlip,fallDown);

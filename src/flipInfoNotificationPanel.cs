@@ -20,7 +20,7 @@ public class flipInfoNotificationPanel : MonoBehaviour
 	/// <summary>
 	/// Index 0 is the first child's text; 1 and 2 are texts inside the second and third children.
 	/// </summary>
-	private Text[] not_flip_texts = new Text[3];
+	private Text[] notificFlipTexts = new Text[3];
 
 	/// <summary>
 	/// Original colours of the points text and icon, kept so that setInfo can undo the greying from
@@ -35,12 +35,12 @@ public class flipInfoNotificationPanel : MonoBehaviour
     	{
     	    currentAnimator=GetComponent<Animator>();  
 
-    		not_flip_texts[0]=transform.GetChild(0).GetComponent<Text>();
-    		not_flip_texts[1]=transform.GetChild(1).transform.GetChild(0).GetComponent<Text>();
-    		not_flip_texts[2]=transform.GetChild(2).transform.GetChild(0).GetComponent<Text>();
+    		notificFlipTexts[0]=transform.GetChild(0).GetComponent<Text>();
+    		notificFlipTexts[1]=transform.GetChild(1).transform.GetChild(0).GetComponent<Text>();
+    		notificFlipTexts[2]=transform.GetChild(2).transform.GetChild(0).GetComponent<Text>();
 
 
-    		basicColors[0]=not_flip_texts[2].color;
+    		basicColors[0]=notificFlipTexts[2].color;
     		basicColors[1]=transform.GetChild(2).transform.GetChild(1).GetComponent<Image>().color;
 
     		basicPositionGetPoints=transform.GetChild(2).transform.localPosition;
@@ -52,7 +52,7 @@ public class flipInfoNotificationPanel : MonoBehaviour
     		timerToDisable=0f;
 
     		// Shows again the middle group that setFallInfo hides.
-    		not_flip_texts[1].gameObject.transform.parent.gameObject.SetActive(true);
+    		notificFlipTexts[1].gameObject.transform.parent.gameObject.SetActive(true);
     		
     		transform.GetChild(2).transform.GetChild(1).GetComponent<Image>().sprite=decriptSprite[0];
     		transform.GetChild(2).transform.localPosition=basicPositionGetPoints;
@@ -65,32 +65,32 @@ public class flipInfoNotificationPanel : MonoBehaviour
     	{
     	    
     		// Only the colour channels are restored; the current alpha is kept.
-    		not_flip_texts[2].color=new Color(basicColors[0].r,basicColors[0].g,basicColors[0].b,not_flip_texts[2].color.a);
+    		notificFlipTexts[2].color=new Color(basicColors[0].r,basicColors[0].g,basicColors[0].b,notificFlipTexts[2].color.a);
     		transform.GetChild(2).transform.GetChild(1).GetComponent<Image>().color=
     		new Color(basicColors[1].r,basicColors[1].g,basicColors[1].b,transform.GetChild(2).transform.GetChild(1).GetComponent<Image>().color.a);
 
-    		not_flip_texts[0].text=flipCount;
-    		not_flip_texts[1].text=height;
-    		not_flip_texts[2].text=pointCount;
+    		notificFlipTexts[0].text=flipCount;
+    		notificFlipTexts[1].text=height;
+    		notificFlipTexts[2].text=pointCount;
     	}
 
     	public void setFallInfo(string delTimerSeconds)
     	{
     		
-    		not_flip_texts[2].color=new Color(0.7f,0.7f,0.7f,not_flip_texts[2].color.a);
+    		notificFlipTexts[2].color=new Color(0.7f,0.7f,0.7f,notificFlipTexts[2].color.a);
     		transform.GetChild(2).transform.GetChild(1).GetComponent<Image>().color=
     		new Color(0.9f,0.9f,0.9f,transform.GetChild(2).transform.GetChild(1).GetComponent<Image>().color.a);
 
     	    transform.GetChild(2).transform.localPosition=new Vector3(basicPositionGetPoints.x,basicPositionGetPoints.y+50f,basicPositionGetPoints.z);
     		
-    		not_flip_texts[0].text="Fall";
+    		notificFlipTexts[0].text="Fall";
 
-    		not_flip_texts[1].gameObject.transform.parent.gameObject.SetActive(false);
+    		notificFlipTexts[1].gameObject.transform.parent.gameObject.SetActive(false);
 
 
     		transform.GetChild(2).transform.GetChild(1).GetComponent<Image>().sprite=decriptSprite[1];
 
-    		not_flip_texts[2].text=delTimerSeconds;
+    		notificFlipTexts[2].text=delTimerSeconds;
     	}
 
     	private void Update()

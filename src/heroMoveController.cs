@@ -380,30 +380,30 @@ public class heroMoveController : MonoBehaviour
 					}
 					else
 					{
-						float y1 = 0.45f;
-						float y2;
+						float stepOffset = 0.45f;
+						float climbHeight;
 						if (vh)
 						{
-							y2 = 2.75f;
+							climbHeight = 2.75f;
 							vh = false;
 						}
 						else
 						{
-							y2 = 1.85f;
+							climbHeight = 1.85f;
 						}
 						switch (xyStandUp)
 						{
 							case "x+":											
-								targetJump = new Vector3(targetJump.x - y1, targetJump.y + y2, targetJump.z);
+								targetJump = new Vector3(targetJump.x - stepOffset, targetJump.y + climbHeight, targetJump.z);
 								break;
 							case "x-":
-								targetJump = new Vector3(targetJump.x + y1, targetJump.y + y2, targetJump.z);						
+								targetJump = new Vector3(targetJump.x + stepOffset, targetJump.y + climbHeight, targetJump.z);						
 								break;
 							case "z-":
-								targetJump = new Vector3(targetJump.x, targetJump.y + y2, targetJump.z + y1);
+								targetJump = new Vector3(targetJump.x, targetJump.y + climbHeight, targetJump.z + stepOffset);
 								break;
 							case "z+":
-								targetJump = new Vector3(targetJump.x, targetJump.y + y2, targetJump.z - y1);
+								targetJump = new Vector3(targetJump.x, targetJump.y + climbHeight, targetJump.z - stepOffset);
 								break;
 						}
 						stopPositionAround = string.Empty;
@@ -509,13 +509,13 @@ public class heroMoveController : MonoBehaviour
 
 					if (distance < 0.75f)
 					{
-						bool myFlag = false;
+						bool facingEdge = false;
 						switch (edgeName)
 						{
 							case "right":
 								if(jumpRayPosition.x > transform.position.x)
 								{
-									myFlag = true;
+									facingEdge = true;
 								}
 								jumpRayPosition = new Vector3(hit.collider.bounds.max.x + 1f, 
 								transform.position.y, transform.position.z);
@@ -523,7 +523,7 @@ public class heroMoveController : MonoBehaviour
 							case "left":
 								if (jumpRayPosition.x < transform.position.x)
 								{
-									myFlag = true;
+									facingEdge = true;
 								}
 								jumpRayPosition = new Vector3(hit.collider.bounds.min.x - 1f, 
 								transform.position.y, transform.position.z);
@@ -531,7 +531,7 @@ public class heroMoveController : MonoBehaviour
 							case "back":
 								if (jumpRayPosition.z < transform.position.z)
 								{
-									myFlag = true;
+									facingEdge = true;
 								}
 								jumpRayPosition = new Vector3(transform.position.x, 
 								transform.position.y, hit.collider.bounds.min.z - 1f);
@@ -539,7 +539,7 @@ public class heroMoveController : MonoBehaviour
 							case "forward":
 								if (jumpRayPosition.z > transform.position.z)
 								{
-									myFlag = true;
+									facingEdge = true;
 								}
 								jumpRayPosition = new Vector3(transform.position.x, 
 								transform.position.y, hit.collider.bounds.max.z + 1f);
@@ -547,7 +547,7 @@ public class heroMoveController : MonoBehaviour
 						}
 						vergeTarget = jumpRayPosition;
 						
-						if (myFlag && state != "run" && moveDirection == string.Empty) 
+						if (facingEdge && state != "run" && moveDirection == string.Empty) 
 						{
 							setLetJump(true);
 							setLetFlip(true);
@@ -608,7 +608,7 @@ public class heroMoveController : MonoBehaviour
 				}
 				if (jumpUnlocked != string.Empty)
 				{
-					bool flag2 = false;
+					bool facingObstacle = false;
 					if (hit.collider.bounds.min.x > transform.position.x)
 					{
 						if (transform.position.z > hit.collider.bounds.min.z)
@@ -617,7 +617,7 @@ public class heroMoveController : MonoBehaviour
 							{
 								targetJump = new Vector3(targetJump.x - up, targetJump.y, transform.position.z);
 								xyStandUp = "x-";
-								flag2 = true;
+								facingObstacle = true;
 							}
 						}
 					}
@@ -629,7 +629,7 @@ public class heroMoveController : MonoBehaviour
 							{
 								targetJump = new Vector3(targetJump.x + up, targetJump.y, transform.position.z);
 								xyStandUp = "x+";
-								flag2 = true;
+								facingObstacle = true;
 							}
 						}
 					}
@@ -641,7 +641,7 @@ public class heroMoveController : MonoBehaviour
 							{
 								targetJump = new Vector3(transform.position.x, targetJump.y, targetJump.z + up);
 								xyStandUp = "z+";
-								flag2 = true;
+								facingObstacle = true;
 							}
 						}
 					}
@@ -653,11 +653,11 @@ public class heroMoveController : MonoBehaviour
 							{
 								targetJump = new Vector3 (transform.position.x, targetJump.y, targetJump.z - up);
 								xyStandUp = "z-";
-								flag2 = true;
+								facingObstacle = true;
 							}
 						}
 					}
-					if (flag2)
+					if (facingObstacle)
 					{
 						isJump = true;
 					}
@@ -665,15 +665,15 @@ public class heroMoveController : MonoBehaviour
 			}
 			else
 			{
-				horizontalBar myDot = hit.collider.gameObject.GetComponent<horizontalBar>();
-				BoxCollider myCollider = hit.collider.gameObject.GetComponent<BoxCollider>();
+				horizontalBar bar = hit.collider.gameObject.GetComponent<horizontalBar>();
+				BoxCollider barCollider = hit.collider.gameObject.GetComponent<BoxCollider>();
 				isHorBar = true;
-				flipPositionOptions.position = myDot.horizontalBarDot;
-				flipPositionOptions.horizontalbarTransform = myDot.horizontalBarTransf;	
+				flipPositionOptions.position = bar.horizontalBarDot;
+				flipPositionOptions.horizontalbarTransform = bar.horizontalBarTransf;	
 				
-				if(myDot.isZ)
+				if(bar.isZ)
 				{
-					if (myDot.horizontalBarDot.z > transform.position.z)
+					if (bar.horizontalBarDot.z > transform.position.z)
 					{
 						flipPositionOptions.direction = "back";
 					}
@@ -682,18 +682,18 @@ public class heroMoveController : MonoBehaviour
 						flipPositionOptions.direction = "forward";
 					}					
 					flipPositionOptions.position = new Vector3(transform.position.x, flipPositionOptions.position.y, flipPositionOptions.position.z);
-					if (transform.position.x > myCollider.bounds.max.x)
+					if (transform.position.x > barCollider.bounds.max.x)
 					{
-						flipPositionOptions.position = new Vector3(myCollider.bounds.max.x - 0.3f, flipPositionOptions.position.y, flipPositionOptions.position.z);
+						flipPositionOptions.position = new Vector3(barCollider.bounds.max.x - 0.3f, flipPositionOptions.position.y, flipPositionOptions.position.z);
 					}
-					if (transform.position.x < myCollider.bounds.min.x)
+					if (transform.position.x < barCollider.bounds.min.x)
 					{
-						flipPositionOptions.position = new Vector3(myCollider.bounds.min.x + 0.3f, flipPositionOptions.position.y, flipPositionOptions.position.z);
+						flipPositionOptions.position = new Vector3(barCollider.bounds.min.x + 0.3f, flipPositionOptions.position.y, flipPositionOptions.position.z);
 					}			
 				}
 				else
 				{
-					if (myDot.horizontalBarDot.x > transform.position.x)
+					if (bar.horizontalBarDot.x > transform.position.x)
 					{
 						flipPositionOptions.direction = "left";
 					}
@@ -702,13 +702,13 @@ public class heroMoveController : MonoBehaviour
 						flipPositionOptions.direction = "right";
 					}	
 					flipPositionOptions.position = new Vector3(flipPositionOptions.position.x, flipPositionOptions.position.y, transform.position.z);
-					if (transform.position.z > myCollider.bounds.max.z)
+					if (transform.position.z > barCollider.bounds.max.z)
 					{
-						flipPositionOptions.position = new Vector3(flipPositionOptions.position.x, flipPositionOptions.position.y, myCollider.bounds.max.z - 0.3f);
+						flipPositionOptions.position = new Vector3(flipPositionOptions.position.x, flipPositionOptions.position.y, barCollider.bounds.max.z - 0.3f);
 					}
-					if (transform.position.z < myCollider.bounds.min.z)
+					if (transform.position.z < barCollider.bounds.min.z)
 					{
-						flipPositionOptions.position = new Vector3(flipPositionOptions.position.x, flipPositionOptions.position.y, myCollider.bounds.min.z + 0.3f);
+						flipPositionOptions.position = new Vector3(flipPositionOptions.position.x, flipPositionOptions.position.y, barCollider.bounds.min.z + 0.3f);
 					}		
 				}
 				flipPositionOptions.isHorizontalBar = true;

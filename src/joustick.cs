@@ -61,21 +61,21 @@ public class joustick : MonoBehaviour
 
        var stickOffset = Vector3.Normalize(inputPosition - startInputPosition);
 
-          float mag=Vector3.Magnitude(inputPosition-prevInputVector);
+          float moveDistance=Vector3.Magnitude(inputPosition-prevInputVector);
 
-          float mag2=Vector3.Magnitude(inputPosition-startInputPosition);
+          float dragDistance=Vector3.Magnitude(inputPosition-startInputPosition);
 
 
       // Without updateStartPosition this gives the raw movement since the last drag event. With
       // it, inputVector stays a unit vector pointing away from the drag start, because
       // prevInputVector is never advanced.
       if(!updateStartPosition)
-        inputVector*=mag;
+        inputVector*=moveDistance;
 
      // Clamps the stick to a radius of offset; for example, with offset 50, an 80-unit drag leaves
      // the stick 50 out in the same direction.
-     if(mag2<=offset)
-      stickOffset*=mag2;
+     if(dragDistance<=offset)
+      stickOffset*=dragDistance;
      else
       stickOffset*=offset;
       

@@ -565,32 +565,32 @@ public class levelManager : MonoBehaviour
         currentFlipOptions.horizontalBarRotateDot = instancePoint;
         GameObject localGameObject = Instantiate(flipHero);
         float newYrotate = 0f;
-        float dis1 = 0f;
-        float dis2 = 0f;
+        float edgeOffset = 0f;
+        float pivotOffset = 0f;
         float headOffset = 2.3546f;
         float handOffsetY = 0f;
         //hero instance offsets
         if (currentFlipOptions.startAngle < 1)
         {
-            dis1 = 0.95f;
-            dis2 = 0.053f;
+            edgeOffset = 0.95f;
+            pivotOffset = 0.053f;
             if (currentFlipOptions.isHandStay)
             {
                 handOffsetY = 1.25527f;
-                dis1 = 0.9f;
-                dis2 = 0.1f;
+                edgeOffset = 0.9f;
+                pivotOffset = 0.1f;
                 headOffset = 1.107f;
             }
         }
         else
         {
-            dis1 = 1.1f;
-            dis2 = -0.097f;
+            edgeOffset = 1.1f;
+            pivotOffset = -0.097f;
             if (currentFlipOptions.isHandStay)
             {
                 handOffsetY = 1.25527f;
-                dis1 = 1.2064f;
-                dis2 = -0.203f;
+                edgeOffset = 1.2064f;
+                pivotOffset = -0.203f;
                 headOffset = 1.107f;
             }
         }
@@ -599,31 +599,31 @@ public class levelManager : MonoBehaviour
             switch (direction)
             {
                 case "right":
-                    localGameObject.transform.position = new Vector3(instancePoint.x - dis1, instancePoint.y - handOffsetY, instancePoint.z);
+                    localGameObject.transform.position = new Vector3(instancePoint.x - edgeOffset, instancePoint.y - handOffsetY, instancePoint.z);
                     currentFlipOptions.rotateDirection = new Vector3(0, 0, -1);
                     currentFlipOptions.rotateFlipDirection = new Vector3(0, 0, -1);
-                    currentFlipOptions.rotateAroundVector = new Vector3(localGameObject.transform.position.x - dis2, localGameObject.transform.position.y - headOffset, localGameObject.transform.position.z);
+                    currentFlipOptions.rotateAroundVector = new Vector3(localGameObject.transform.position.x - pivotOffset, localGameObject.transform.position.y - headOffset, localGameObject.transform.position.z);
                     newYrotate = 0f;
                     break;
                 case "left":
-                    localGameObject.transform.position = new Vector3(instancePoint.x + dis1, instancePoint.y - handOffsetY, instancePoint.z);
+                    localGameObject.transform.position = new Vector3(instancePoint.x + edgeOffset, instancePoint.y - handOffsetY, instancePoint.z);
                     currentFlipOptions.rotateDirection = new Vector3(0, 0, 1);
                     currentFlipOptions.rotateFlipDirection = new Vector3(0, 0, 1);
-                    currentFlipOptions.rotateAroundVector = new Vector3(localGameObject.transform.position.x + dis2, localGameObject.transform.position.y - headOffset, localGameObject.transform.position.z);
+                    currentFlipOptions.rotateAroundVector = new Vector3(localGameObject.transform.position.x + pivotOffset, localGameObject.transform.position.y - headOffset, localGameObject.transform.position.z);
                     newYrotate = 180f;
                     break;
                 case "back":
-                    localGameObject.transform.position = new Vector3(instancePoint.x, instancePoint.y - handOffsetY, instancePoint.z + dis1);
+                    localGameObject.transform.position = new Vector3(instancePoint.x, instancePoint.y - handOffsetY, instancePoint.z + edgeOffset);
                     currentFlipOptions.rotateDirection = new Vector3(-1, 0, 0);
                     currentFlipOptions.rotateFlipDirection = new Vector3(-1, 0, 0);
-                    currentFlipOptions.rotateAroundVector = new Vector3(localGameObject.transform.position.x, localGameObject.transform.position.y - headOffset, localGameObject.transform.position.z + dis2);
+                    currentFlipOptions.rotateAroundVector = new Vector3(localGameObject.transform.position.x, localGameObject.transform.position.y - headOffset, localGameObject.transform.position.z + pivotOffset);
                     newYrotate = 90f;
                     break;
                 case "forward":
-                    localGameObject.transform.position = new Vector3(instancePoint.x, instancePoint.y - handOffsetY, instancePoint.z - dis1);
+                    localGameObject.transform.position = new Vector3(instancePoint.x, instancePoint.y - handOffsetY, instancePoint.z - edgeOffset);
                     currentFlipOptions.rotateDirection = new Vector3(1, 0, 0);
                     currentFlipOptions.rotateFlipDirection = new Vector3(1, 0, 0);
-                    currentFlipOptions.rotateAroundVector = new Vector3(localGameObject.transform.position.x, localGameObject.transform.position.y - headOffset, localGameObject.transform.position.z - dis2);
+                    currentFlipOptions.rotateAroundVector = new Vector3(localGameObject.transform.position.x, localGameObject.transform.position.y - headOffset, localGameObject.transform.position.z - pivotOffset);
                     newYrotate = -90f;
                     break;
             }

@@ -32,7 +32,7 @@ public class menuManager : MonoBehaviour {
 
 	//GAME LOGO-------------
 	private bool gameLogoLoaded;
-	private bool gameLogoLoaded2;
+	private bool gameLogoFadingOut;
 	public Image loadingBar;
 	public Text gameLogo;
 	private float logoTimer;
@@ -400,18 +400,18 @@ public class menuManager : MonoBehaviour {
 					logoTimer = 0.0f;
 					gameLogo.color = new Color (gameLogo.color.r, gameLogo.color.g, gameLogo.color.b, 1.0f);
 					gameLogoLoaded = false;
-					gameLogoLoaded2 = true;
+					gameLogoFadingOut = true;
 				}
 			}	
 		}
 
-		if (gameLogoLoaded2) {
+		if (gameLogoFadingOut) {
 			if(gameLogo.color.a > 0.001f){
 				gameLogo.color = new Color (gameLogo.color.r, gameLogo.color.g, gameLogo.color.b, gameLogo.color.a - 0.5f * Time.deltaTime);
 			}else{
 				gameLogo.color = new Color (gameLogo.color.r, gameLogo.color.g, gameLogo.color.b, 0.0f);
 				gameLogo.gameObject.SetActive(false);
-				gameLogoLoaded2 = false;
+				gameLogoFadingOut = false;
 				globalManager.gameStarted = true;
 				if(globalManager.firstTimeInTheGame)
 				{
