@@ -158,7 +158,7 @@ public class cameraController : MonoBehaviour {
         {
             if (hit.collider.gameObject.layer == 14)
             {
-                _rotX += 3f * 1f;
+                _rotX += 3f;
             }
         }
 

@@ -153,7 +153,6 @@ public class globalManager : MonoBehaviour {
             //coins
             localPlayerStats.coinCount = PlayerPrefs.GetInt("coinCount");
 
-            gameLevel = new level[levelCount];
             gameLevel = gameLevelDefault;
 
             for (byte i = 0; i < levelCount; i++) {
@@ -308,15 +307,15 @@ public class globalManager : MonoBehaviour {
         switch (settings.screenResolutionLevel) {
             case "normal":
                 Screen.SetResolution(
-                    (int)settings.screenResolutionSizeDefault.width,
-                    (int)settings.screenResolutionSizeDefault.height,
+                    settings.screenResolutionSizeDefault.width,
+                    settings.screenResolutionSizeDefault.height,
                     true);
 
                 break;
             case "low":
 
-                width = (int)((float)settings.screenResolutionSizeDefault.width * 0.75f);
-                height = (int)((float)settings.screenResolutionSizeDefault.height * 0.75f);
+                width = (int)(settings.screenResolutionSizeDefault.width * 0.75f);
+                height = (int)(settings.screenResolutionSizeDefault.height * 0.75f);
 
                 Screen.SetResolution(width, height, true);
 
@@ -324,8 +323,8 @@ public class globalManager : MonoBehaviour {
                 break;
             case "veryLow":
 
-                width = (int)((float)settings.screenResolutionSizeDefault.width * 0.75f);
-                height = (int)((float)settings.screenResolutionSizeDefault.height * 0.75f);
+                width = (int)(settings.screenResolutionSizeDefault.width * 0.75f);
+                height = (int)(settings.screenResolutionSizeDefault.height * 0.75f);
 
                 Screen.SetResolution(width, height, true);
 

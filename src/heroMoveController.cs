@@ -868,6 +868,6 @@ public class heroMoveController : MonoBehaviour
 
 	public void audioOnMoveHero (int numberAudioClip)
 	{
-		audioEffects.effectOn((byte)numberAudioClip, 0.005f);
+		audioEffects.effectOn(numberAudioClip, 0.005f);
 	}
 }

@@ -1638,12 +1638,11 @@ public class levelManager : MonoBehaviour
 
     public float calculateCombo(float points)
     {
-        float localPoints = points;
         if (combo > 0)
         {
-            localPoints *= (1 + (combo / 10f));
+            points *= (1 + (combo / 10f));
         }
-        return Mathf.Floor(localPoints);
+        return Mathf.Floor(points);
     }
 
     private void comboNotification()

@@ -258,7 +258,7 @@ public class menuManager : MonoBehaviour {
 			globalManager.localPlayerStats.coinCount += count;
 			break;
 		case "minus":
-			globalManager.localPlayerStats.coinCount -= count;;
+			globalManager.localPlayerStats.coinCount -= count;
 			break;
 		}
 		
@@ -933,7 +933,7 @@ public class menuManager : MonoBehaviour {
 			bottomPageIndex--;
 			break;
 		case 2: 
-			footPageIndex--;;
+			footPageIndex--;
 			break;
 		}
 		shopPageUpdate ();
@@ -986,7 +986,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.jumps.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.jumps / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.jumps / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1005,7 +1005,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.jumps.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.jumps / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.jumps / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1024,7 +1024,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.jumps.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.jumps / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.jumps / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1043,7 +1043,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.doubleFlips.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.doubleFlips / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.doubleFlips / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1062,7 +1062,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.tripleFlips.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.tripleFlips / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.tripleFlips / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1081,7 +1081,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.falls.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.falls / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.falls / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1100,7 +1100,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.totalCoinsReceived.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.totalCoinsReceived / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.totalCoinsReceived / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1119,7 +1119,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.totalCoinsReceived.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.totalCoinsReceived / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.totalCoinsReceived / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1138,7 +1138,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.totalCoinsReceived.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.totalCoinsReceived / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.totalCoinsReceived / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1163,7 +1163,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = skillCount.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)skillCount / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = skillCount / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 
@@ -1183,7 +1183,7 @@ public class menuManager : MonoBehaviour {
 		} else {
 			achProgressBarTxt [j].text = (globalManager.localPlayerStats.heroSkills.jumpPower +
 			      globalManager.localPlayerStats.heroSkills.flipSpeed).ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)(globalManager.localPlayerStats.heroSkills.jumpPower +
+			achProgressBarImg [j].fillAmount = (globalManager.localPlayerStats.heroSkills.jumpPower +
 			      globalManager.localPlayerStats.heroSkills.flipSpeed) / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
@@ -1202,7 +1202,7 @@ public class menuManager : MonoBehaviour {
 			}
 		} else {
 			achProgressBarTxt [j].text = globalManager.gameStatistics.maximumHeight.ToString () + "/" + achProgressMax [j].ToString ("0");
-			achProgressBarImg [j].fillAmount = (float)globalManager.gameStatistics.maximumHeight / achProgressMax [j];
+			achProgressBarImg [j].fillAmount = globalManager.gameStatistics.maximumHeight / achProgressMax [j];
 			achRewardBut[j].interactable = false;
 		}
 	}
