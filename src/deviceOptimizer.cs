@@ -22,7 +22,7 @@ public class deviceOptimizer : MonoBehaviour {
     /// Because it is static, it outlives this component and is shared. Awake only ever sets it and
     /// never resets it to 0, so when no band matches it keeps its prior value, which is 0 at first.
     /// </summary>
-    public static int deviceType; //0 for desktop/standard; 1 for 19:9; 2 for 21:9; 3 for 18:9; 4 for 18.5/9
+    public static int deviceType; //0 for desktop/standard; 1 for 4:3; 2 for 21:9; 3 for 18:9; 4 for 18.5/9
     public Transform heroShopTransform;
     public Transform backgroundImage;
     public RectTransform statsPivot;
@@ -43,8 +43,8 @@ public class deviceOptimizer : MonoBehaviour {
         float width = Screen.width;
         float height = Screen.height;
 
-        if (height / width < 0.8f && height / width > 0.7f) //19:9
-            deviceType = 1;
+        if (height / width < 0.8f && height / width > 0.7f) //4:3
+            deviceType = DeviceTypeEnum.Tablet;
 
         if (height / width < 0.48f && height / width > 0.44f) //21:9
             deviceType = 2;
@@ -62,8 +62,8 @@ public class deviceOptimizer : MonoBehaviour {
         {
             switch (deviceType)
             {
-                case 1://19:9
-                    // Unlike the other cases, 19:9 leaves the background and stats pivot where
+                case DeviceTypeEnum.Tablet://4:3
+                    // Unlike the other cases, 4:3 leaves the background and stats pivot where
                     // they are and keeps the button font sizes.
                     heroShopTransform.position = new Vector3(-864.12f, -36.4f, 9.74f);
 

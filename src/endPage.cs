@@ -110,7 +110,7 @@ public class endPage : MonoBehaviour
 
 	public void pauseOff()
 	{
-		audioEffects.effectOn(0,1f);
+		audioEffects.effectOn(audioEffects.panelChange,1f);
 
 		// Locked buttons take no raycasts, so they cannot be pressed while the animator leaves the
 		// pause state.
@@ -243,7 +243,7 @@ public class endPage : MonoBehaviour
 
 	public void restartLevel()
 	{
-		audioEffects.effectOn(0,1f);
+		audioEffects.effectOn(audioEffects.panelChange,1f);
 
 		// Alpha is reset to 0 before the image is shown, so the fade always starts from
 		// transparent.
@@ -258,7 +258,7 @@ public class endPage : MonoBehaviour
 
 	public void home()
 	{
-		audioEffects.effectOn(0,1f);
+		audioEffects.effectOn(audioEffects.panelChange,1f);
 
 		slowTransitionImage.color=new Color(slowTransitionImage.color.r,
 		slowTransitionImage.color.g,slowTransitionImage.color.b,

@@ -96,7 +96,7 @@ public class gcSender : MonoBehaviour {
             localLeaderboard.id = "YOUR_LEADERBOARD_ID";
 
             //define of output count
-            localLeaderboard.range = new Range(1, 50); 
+            localLeaderboard.range = new Range(1, globalManager.maxLeaderboardRank); 
 
             //load scores output
             localLeaderboard.LoadScores((bool result) => {

@@ -1537,7 +1537,7 @@ public class levelManager : MonoBehaviour
 
     public void pauseOn()
     {
-        audioEffects.effectOn(0, 1f);
+        audioEffects.effectOn(audioEffects.panelChange, 1f);
         gameEnded = true;
         physhicPause(true);
         cameraControllerScript.gameObject.GetComponent<Blur>().enabled = true;

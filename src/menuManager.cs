@@ -103,7 +103,7 @@ public class menuManager : MonoBehaviour {
 	public float[] achProgressMax = new float[12];
 
 	//LEADERBOARD PANEL--------------------------------
-	private leaderboardLinePanel[] leaderboardLines = new leaderboardLinePanel[50];
+	private leaderboardLinePanel[] leaderboardLines = new leaderboardLinePanel[globalManager.maxLeaderboardRank];
 	public Color[] leaderboardLinesColor = new Color[3];
 
 	//SETTINGS PANEL -----------------------------------------
@@ -1584,7 +1584,7 @@ public class menuManager : MonoBehaviour {
 				}
 			}
 
-			if(gcSender.localUserScore.rank < 51){
+			if(gcSender.localUserScore.rank <= globalManager.maxLeaderboardRank){
 				int k = gcSender.localUserScore.rank - 1;
 				if (leaderboardLines [k].leaderboardRankText != null
 				    && leaderboardLines [k].leaderboardNickText != null
@@ -1618,7 +1618,7 @@ public class menuManager : MonoBehaviour {
 
 		Vector2 linePosition = defaultLeaderLine.GetComponent<RectTransform> ().anchoredPosition;
 		Vector2 scale = defaultLeaderLine.GetComponent<RectTransform> ().localScale;
-		for (int i = 1; i < 50; i++) {
+		for (int i = 1; i < globalManager.maxLeaderboardRank; i++) {
 			GameObject line = Instantiate<GameObject>(defaultLeaderLine);
 			line.name = "leaderboardLinePanel" + i.ToString();
 			linePanel = line.GetComponent<RectTransform>();

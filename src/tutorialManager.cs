@@ -378,7 +378,7 @@ public class tutorialManager : MonoBehaviour {
     public Transform tutorialDesc;
 
     public void againTrainingNo() {
-        audioEffects.effectOn(0, 1f);
+        audioEffects.effectOn(audioEffects.panelChange, 1f);
         tutorialDesc.parent = tutorialPages[9].transform.parent;
 
         slowTransitionImage.color = new Color(
@@ -393,7 +393,7 @@ public class tutorialManager : MonoBehaviour {
 
     public void againTrainingYes() {
 
-        audioEffects.effectOn(0, 1f);
+        audioEffects.effectOn(audioEffects.panelChange, 1f);
         tutorialDesc.parent = tutorialPages[9].transform.parent;
         slowTransitionImage.color = new Color(
                         slowTransitionImage.color.r,
